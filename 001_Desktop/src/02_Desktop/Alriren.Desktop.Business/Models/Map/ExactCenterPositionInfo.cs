@@ -1,0 +1,12 @@
+namespace Alriren.Desktop.Business.Models.Map;
+
+public class ExactCenterPositionInfo
+{
+    #region Properties
+
+    public IInsideMap CenterPosition { get; set; } = null!;
+
+    public bool ShouldInitializeMap { get; set; }
+
+    #endregion
+}

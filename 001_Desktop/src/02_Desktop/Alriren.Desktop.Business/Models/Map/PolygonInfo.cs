@@ -1,0 +1,6 @@
+namespace Alriren.Desktop.Business.Models.Map;
+
+public class PolygonInfo : MapElement
+{    
+    
+}

@@ -1,0 +1,7 @@
+namespace Alriren.Desktop.Business.QueryModels.Objekty
+{
+    public record ObjektyGetManyQuery
+    {
+        public uint LokalitaId { get; init; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Alriren.Desktop.Business.QueryModels.UsekStrany
+{
+    public record UsekStranyGetManyQuery
+    {
+        public uint LokTypId { get; init; }
+    }
+}

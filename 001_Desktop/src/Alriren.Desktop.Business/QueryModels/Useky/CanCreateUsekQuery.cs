@@ -1,0 +1,8 @@
+namespace Alriren.Desktop.Business.QueryModels.Useky
+{
+    public record CanCreateUsekQuery
+    {
+        public double Lon { get; init; }
+        public double Lat { get; init; }
+    }
+}

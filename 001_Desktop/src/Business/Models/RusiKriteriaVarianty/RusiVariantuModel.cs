@@ -1,0 +1,8 @@
+namespace Alriren.Desktop.Business.Models.RusiKriteriaVarianty
+{
+    public class RusiVariantuModel
+    {
+        public uint KriteriumId { get; set; }
+        public uint VariantaId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Alriren.Desktop.Business.Models
+{
+    public record DokumentTyp
+    {
+        public byte Id { get; init; }
+
+        public string Zkratka { get; init; } = default!;
+
+        public string Pripona { get; init; } = default!;
+
+        public string Content { get; init; } = default!;
+
+        public string Nazev { get; init; } = default!;
+    }
+}

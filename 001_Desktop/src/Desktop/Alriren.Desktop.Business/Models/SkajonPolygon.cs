@@ -1,0 +1,8 @@
+namespace Alriren.Desktop.Business.Models
+{
+    public class SkajonPolygon
+    {
+        public uint Id { get; set; }
+        public IEnumerable<Coordinates> Coords { get; set; } = default!;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Alriren.Desktop.Business.Models
+{
+    public class VybraneVariantyModel
+    {
+        public uint KriteriumId { get; set; }
+        
+        public uint VariantaId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Alriren.Desktop.Business.Models.Vyhodnoceni
+{
+    public class OdpovedModel
+    {
+        public uint VybraneKriteriumId { get; set; }
+        public uint Varta { get; set; }
+    }
+}

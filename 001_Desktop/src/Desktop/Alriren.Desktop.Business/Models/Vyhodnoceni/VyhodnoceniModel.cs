@@ -1,0 +1,18 @@
+using Alriren.Desktop.Business.Enums;
+using Alriren.Desktop.Business.Models.Uzivatele;
+
+namespace Alriren.Desktop.Business.Models.Vyhodnoceni
+{
+    public class VyhodnoceniModel
+    {
+        public uint Id { get; set; }
+        public UzivatelModel Uzivatel { get; set; } = default!;
+        public uint UsekId { get; set; }
+        public uint AnalyzaId { get; set; }
+        public DateTime Datum { get; set; }
+        public uint? Rsr { get; set; }
+        public uint? Rc { get; set; }
+        public string? Popis { get; set; }
+        public int Uzamceno { get; set; }        
+    }
+}

@@ -1,0 +1,23 @@
+using Alriren.Desktop.Business.Models.Map;
+using System.Windows;
+using System.Windows.Input;
+
+namespace Alriren.Desktop.CustomControls
+{
+    public class MapAreaSelector : RubberBand
+    {
+        public static readonly DependencyProperty MapAreaInfoProperty =
+            DependencyProperty.Register(nameof(MapAreaInfo), typeof(MapAreaInfo), typeof(MapAreaSelector), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public MapAreaInfo MapAreaInfo
+        {
+            get => (MapAreaInfo)GetValue(MapAreaInfoProperty);
+            set => SetValue(MapAreaInfoProperty, value);
+        }
+
+        protected override void OnMouseUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseUp(e);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Prism.Ioc;
+using Prism.Modularity;
+
+namespace Alriren.Modules.LoginAndRegistration
+{
+    public class LoginAndRegistrationModule : IModule
+    {
+        public void OnInitialized(IContainerProvider containerProvider)
+        {
+        }
+        public void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Alriren.Modules.Map.Dialogs.Views;
+
+/// <summary>
+/// Interaction logic for CreateSectionDialog.xaml
+/// </summary>
+public partial class CreateSectionDialog
+{
+    public CreateSectionDialog()
+    {
+        InitializeComponent();
+    }
+}

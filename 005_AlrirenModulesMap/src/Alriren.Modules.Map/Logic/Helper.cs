@@ -1,0 +1,53 @@
+using Alriren.Desktop.Business.Models.Analyzy;
+using Alriren.Desktop.Business.Models.RusiKriteriaVarianty;
+using System.Diagnostics;
+
+namespace Alriren.Modules.Map.Logic;
+
+/// <summary>
+/// Заготовка - функции для проверки зависимостей
+/// </summary>
+public static class Helper
+{
+    #region [Проверка зависимостей]
+
+    /// <summary>
+    /// Обновление списков Кем отменен
+    /// </summary>
+    public static void ProcessCancelations(List<AnalysisKriteriumInfo> kriteria, string kriteriumName, string variantaName,  RusiKriteriaVariantyModel cancel)
+    {
+        ///Отмена критерии
+        foreach (var c in cancel.RusiKriteria)
+        {
+            var kr = kriteria.Single(q => q.Id == c);
+            kr.CancelledBy.Add(new CancellationInfo { VariantaName = variantaName, KriteriumName = kriteriumName });
+        }
+
+        //Отмена вариантов
+        foreach (var c in cancel.RusiVarianty)
+        {
+            var kr = kriteria.Single(q => q.Id == c.KriteriumId);
+            var va = kr.VariantInfos.Single(a => a.Id == c.VariantaId);
+            va.CancelledBy.Add(new CancellationInfo { VariantaName = variantaName, KriteriumName = kriteriumName });
+        }
+    }
+    #endregion
+
+
+    /// <summary>
+    /// Открытие PDF во внешнем просмотрщике
+    /// </summary>
+    public static void ShowPdf(byte[] data)
+    {
+        string pdfPath = Path.GetTempPath() + Guid.NewGuid().ToString() + ".pdf";
+        File.WriteAllBytes(pdfPath, data);
+
+        var proc = new ProcessStartInfo
+        {
+            UseShellExecute = true,
+            FileName = pdfPath,
+        };
+
+        Process.Start(proc);
+    }
+}

@@ -1,0 +1,20 @@
+using Alriren.Desktop.Business.Interfaces;
+
+using Alriren.Modules.Map.Dialogs.Views;
+using Alriren.Modules.Map.ViewModels;
+
+using System.Windows.Controls;
+
+namespace Alriren.Modules.Map.Views
+{
+    /// <summary>
+    /// Interaction logic for MojeVyhodnoceniView.xaml
+    /// </summary>
+    public partial class MojeVyhodnoceniView : UserControl
+    {
+        public MojeVyhodnoceniView()
+        {
+            InitializeComponent();
+        }
+    }
+}

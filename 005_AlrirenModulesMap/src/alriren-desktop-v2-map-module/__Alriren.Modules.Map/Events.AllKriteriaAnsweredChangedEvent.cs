@@ -1,0 +1,6 @@
+using Alriren.Modules.Map.Events.EventArgs;
+using Prism.Events;
+
+namespace Alriren.Modules.Map.Events;
+
+public class AllKriteriaAnsweredChangedEvent : PubSubEvent<AllKriteriaAnsweredChangedEventArgs> { }

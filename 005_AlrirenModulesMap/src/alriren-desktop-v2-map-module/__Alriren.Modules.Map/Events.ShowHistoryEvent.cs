@@ -1,0 +1,8 @@
+using Prism.Events;
+
+namespace Alriren.Modules.Map.Events
+{
+    internal class ShowHistoryEvent : PubSubEvent
+    {
+    }
+}

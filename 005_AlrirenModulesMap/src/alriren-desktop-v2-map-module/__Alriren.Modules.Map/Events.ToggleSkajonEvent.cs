@@ -1,0 +1,8 @@
+using Alriren.Modules.Map.Events.EventArgs;
+using Prism.Events;
+
+namespace Alriren.Modules.Map.Events;
+
+public class ToggleSkajonEvent : PubSubEvent<ToggleSkajonEventArgs>
+{
+}

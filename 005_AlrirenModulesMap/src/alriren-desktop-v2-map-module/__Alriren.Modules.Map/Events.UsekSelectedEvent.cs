@@ -1,0 +1,6 @@
+using Alriren.Desktop.Business.Models.Useky;
+using Prism.Events;
+
+namespace Alriren.Modules.Map.Events;
+
+public class UsekSelectedEvent: PubSubEvent<UsekBasicInfo> { }
