@@ -1,6 +1,6 @@
 namespace Alriren.Desktop.Business
 {
-    public struct Offsets
+    public class Offsets
     {
         public double X { get; set; }
         public double Y { get; set; }

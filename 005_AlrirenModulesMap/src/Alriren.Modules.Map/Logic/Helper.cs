@@ -14,7 +14,7 @@ public static class Helper
     /// <summary>
     /// Обновление списков Кем отменен
     /// </summary>
-    public static void ProcessCancelations(List<AnalysisKriteriumInfo> kriteria, string kriteriumName, string variantaName,  RusiKriteriaVariantyModel cancel)
+    public static void ProcessCancelations(this List<AnalysisKriteriumInfo> kriteria, string kriteriumName, string variantaName,  RusiKriteriaVariantyModel cancel)
     {
         ///Отмена критерии
         foreach (var c in cancel.RusiKriteria)

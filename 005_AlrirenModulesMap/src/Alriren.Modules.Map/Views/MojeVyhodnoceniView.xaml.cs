@@ -1,5 +1,3 @@
-using Alriren.Desktop.Business.Interfaces;
-
 using Alriren.Modules.Map.Dialogs.Views;
 using Alriren.Modules.Map.ViewModels;
 

@@ -196,27 +196,27 @@ namespace Alriren.Modules.Map.Logic
             TilePosition leftTopTile,
             SizeInTiles sizeInTiles)
         {
-            if (filterType == FilterType.LocationType)
+            if (filterType == FilterType.LokTyp)
             {
-                if (filterChangeType == ChangeType.Added)
+                if (filterChangeType == ChangeType.Add)
                 {
                     _locationTypesFilter.AddRange(changedLocationTypesId);
                 }
-                else if (filterChangeType == ChangeType.Removed)
+                else if (filterChangeType == ChangeType.Remove)
                 {
                     _locationTypesFilter.RemoveRange(changedLocationTypesId);
                 }
             }
-            else if (filterType == FilterType.Group)
+            else if (filterType == FilterType.Skupina)
             {
-                if (filterChangeType == ChangeType.Added)
+                if (filterChangeType == ChangeType.Add)
                 {
                     foreach (var item in changedLocationTypesId)
                     {
                         _groupsFilter.First(g => g.Id == item).IsShown = true;
                     }
                 }
-                else if (filterChangeType == ChangeType.Removed)
+                else if (filterChangeType == ChangeType.Remove)
                 {
                     foreach (var item in changedLocationTypesId)
                     {

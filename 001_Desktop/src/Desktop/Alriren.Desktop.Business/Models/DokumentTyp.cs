@@ -1,4 +1,4 @@
-namespace Alriren.Desktop.Business.Models
+namespace Alriren.Desktop.Business.Models.Dokumenty
 {
     public record DokumentTyp
     {

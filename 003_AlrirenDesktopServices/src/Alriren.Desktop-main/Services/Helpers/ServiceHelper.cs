@@ -26,7 +26,11 @@ namespace Alriren.Desktop.Services.Helpers
             foreach (var prop in queryObject.GetType().GetProperties())
             {
                 var value = prop.GetValue(queryObject);
-                if (value != null)
+                if (value is Array items)
+                {
+                    foreach (var item in items) sb.AppendFormat(_cultureInfo, "{0}={1}&", prop.Name, item);
+                }
+                else if (value != null)
                 {
                     sb.AppendFormat(_cultureInfo, "{0}={1}&", prop.Name, value);
                 }

@@ -1,10 +1,8 @@
 using AutoMapper;
 
-using Alriren.CustomControls.MapControls.Events.EventArgs;
 using Alriren.Desktop.Business.Enums;
 using Alriren.Desktop.Business.Events;
 using Alriren.Desktop.Business.Events.EventArgs;
-using Alriren.Desktop.Business.Extensions;
 using Alriren.Desktop.Business.Models;
 using Alriren.Desktop.Business.Models.LokTypy;
 using Alriren.Desktop.Business.Models.Map;

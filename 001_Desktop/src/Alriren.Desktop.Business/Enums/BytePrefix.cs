@@ -1,0 +1,10 @@
+namespace Alriren.Desktop.Business.Enums
+{
+    public enum BytePrefix
+    {
+        None,
+        Kilo,
+        Mega,
+        Giga
+    }
+}

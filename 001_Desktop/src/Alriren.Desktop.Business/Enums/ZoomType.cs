@@ -1,0 +1,8 @@
+namespace Alriren.Desktop.Business.Enums
+{
+    public enum ZoomType
+    {
+        In,
+        Out
+    }
+}

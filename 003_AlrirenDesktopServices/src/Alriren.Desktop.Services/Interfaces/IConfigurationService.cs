@@ -1,0 +1,9 @@
+using Alriren.Desktop.Business.Models;
+
+namespace Alriren.Desktop.Services.Interfaces
+{
+    public interface IConfigurationService
+    {
+        Task<IEnumerable<Konfigurace>> GetConfiguration();
+    }
+}

@@ -1,0 +1,9 @@
+using Alriren.Desktop.Business.Enums;
+
+namespace Alriren.Desktop.Services.Interfaces
+{
+    public interface IDownloadService
+    {
+        Task<byte[]> DownloadFile(uint fileId, FileType fileType);
+    }
+}

@@ -1,0 +1,9 @@
+using Alriren.Desktop.Business.Models.UsekStrany;
+
+namespace Alriren.Desktop.Services.Interfaces
+{
+    public interface IUsekStranyService
+    {
+        Task<IEnumerable<UsekStranyModel>> GetManyUsekStrany(uint lokTypId);
+    }
+}
