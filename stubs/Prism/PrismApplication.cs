@@ -6,10 +6,14 @@ using Prism.Modularity;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 
+[assembly: System.Windows.Markup.XmlnsDefinition("http://prismlibrary.com/", "Prism.Unity")]
+
 namespace Prism.Unity
 {
     public abstract class PrismApplication : Application
     {
+        protected IContainerProvider Container => ContainerLocator.Container;
+
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);

@@ -1,3 +1,4 @@
+using Alriren.Modules.LoginAndRegistration.Views;
 using Prism.Ioc;
 using Prism.Modularity;
 
@@ -10,6 +11,9 @@ namespace Alriren.Modules.LoginAndRegistration
         }
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            containerRegistry.RegisterForNavigation<LoginAndRegistrationView>();
+            containerRegistry.RegisterForNavigation<LoginView>();
+            containerRegistry.RegisterForNavigation<RegistrationView>();
         }
     }
 }
