@@ -7,6 +7,7 @@ using Alriren.Desktop.Services.Interfaces.AuthenticationAuthorization;
 using Alriren.Desktop.Views;
 using Alriren.Modules.LoginAndRegistration;
 using Alriren.Modules.Map;
+using Alriren.Modules.Map.Cache;
 using Alriren.Modules.Map.Logic;
 using AutoMapper;
 using Microsoft.Extensions.Configuration;
@@ -59,6 +60,7 @@ namespace Alriren.Desktop
             containerRegistry.Register<IVariantyService, VariantyService>();
             containerRegistry.Register<IVyhodnoceniService, VyhodnoceniService>();
 
+            containerRegistry.RegisterSingleton<ITileCache, TileCache>();
             containerRegistry.RegisterSingleton<MapManager>();
             containerRegistry.RegisterInstance<IMapper>(new MapperConfiguration(c => c.AddProfile<MappingProfile>()).CreateMapper());
 

@@ -18,6 +18,7 @@ namespace Alriren.Desktop.CustomControls
         protected override void OnMouseUp(MouseButtonEventArgs e)
         {
             base.OnMouseUp(e);
+            MapAreaInfo = new MapAreaInfo { SelectedArea = SelectedRect };
         }
     }
 }

@@ -30,6 +30,7 @@ namespace Alriren.Desktop.CustomControls
             Draw();
             _band.Visibility = Visibility.Visible;
             CaptureMouse();
+            e.Handled = true;
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -49,6 +50,7 @@ namespace Alriren.Desktop.CustomControls
             {
                 ReleaseMouseCapture();
                 _band.Visibility = Visibility.Collapsed;
+                e.Handled = true;
             }
         }
 

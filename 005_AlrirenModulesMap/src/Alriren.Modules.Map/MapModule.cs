@@ -35,6 +35,7 @@ namespace Alriren.Modules.Map
 
             containerRegistry.RegisterDialog<Dialogs.Views.GenerateSestavaDialog>();
             containerRegistry.RegisterDialog<Dialogs.Views.InputUsekInfoDialog>();
+            containerRegistry.RegisterDialog<Dialogs.Views.CreateSectionDialog>();
         }
     }
 }
