@@ -66,13 +66,13 @@ public class UsekListViewModel : ViewModelBase
 
     #region Methods
 
-    private void ExecuteDeleteCommand(UsekFullInfo usek)
+    private async void ExecuteDeleteCommand(UsekFullInfo usek)
     {
         if (_dialogService.ShowModalConfirmationDialog($"Opravdu chcete smazat úsek {usek.Nazev}."))
         {
             try
             {
-                _usekyService.DeleteUsek(usek.Id);
+                await _usekyService.DeleteUsek(usek.Id);
                 _usekyAll.Remove(usek);
                 Useky.Remove(usek);
             }

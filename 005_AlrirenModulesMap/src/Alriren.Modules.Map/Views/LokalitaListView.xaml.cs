@@ -1,3 +1,5 @@
+using Alriren.Desktop.Business.Models.Lokality;
+using Alriren.Modules.Map.ViewModels;
 using System.Windows.Controls;
 
 namespace Alriren.Modules.Map.Views
@@ -11,5 +13,8 @@ namespace Alriren.Modules.Map.Views
         {
             InitializeComponent();
         }
+
+        private void Lokality_SelectionChanged(object sender, SelectionChangedEventArgs e)
+            => ((LokalitaListViewModel)DataContext).SelectedLokalitaCommand.Execute(((DataGrid)sender).SelectedItem as LokalitaInfo);
     }
 }

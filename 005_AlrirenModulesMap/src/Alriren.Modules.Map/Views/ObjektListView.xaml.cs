@@ -1,3 +1,5 @@
+using Alriren.Desktop.Business.Models.Objekty;
+using Alriren.Modules.Map.ViewModels;
 using System.Windows.Controls;
 
 namespace Alriren.Modules.Map.Views
@@ -11,5 +13,8 @@ namespace Alriren.Modules.Map.Views
         {
             InitializeComponent();
         }
+
+        private void Objekty_SelectionChanged(object sender, SelectionChangedEventArgs e)
+            => ((ObjektListViewModel)DataContext).SelectedObjektCommand.Execute(((DataGrid)sender).SelectedItem as ObjektInfo);
     }
 }

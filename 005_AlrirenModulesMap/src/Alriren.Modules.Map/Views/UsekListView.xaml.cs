@@ -1,3 +1,5 @@
+using Alriren.Desktop.Business.Models.Useky;
+using Alriren.Modules.Map.ViewModels;
 using System.Windows.Controls;
 
 namespace Alriren.Modules.Map.Views
@@ -11,5 +13,8 @@ namespace Alriren.Modules.Map.Views
         {
             InitializeComponent();
         }
+
+        private void Useky_SelectionChanged(object sender, SelectionChangedEventArgs e)
+            => ((UsekListViewModel)DataContext).SelectedRowCommand.Execute(((DataGrid)sender).SelectedItem as UsekFullInfo);
     }
 }
