@@ -47,27 +47,51 @@ public class RulesTests
         Assert.Null(none.StaniceniOd);
     }
 
+    private static AnalysisKriteriumInfo Kriterium(uint id, params uint[] variants) => new()
+    {
+        Id = id, Name = $"K{id}", CancelledBy = new List<CancellationInfo>(),
+        VariantInfos = new(variants.Select(v => new AnalysisVariantaInfo { Id = v, CancelledBy = new List<CancellationInfo>() }))
+    };
+
+    private static readonly RusiKriteriaVariantyModel CancelsK2AndVariant31 = new()
+    {
+        RusiKriteria = new uint[] { 2 },
+        RusiVarianty = new[] { new RusiVariantuModel { KriteriumId = 3, VariantaId = 31 } }
+    };
+
     [Fact]
     public void ProcessCancelations_MarksCancelledCriteriaAndVariants()
     {
-        AnalysisKriteriumInfo Kriterium(uint id, params uint[] variants) => new()
-        {
-            Id = id, Name = $"K{id}", CancelledBy = new List<CancellationInfo>(),
-            VariantInfos = new(variants.Select(v => new AnalysisVariantaInfo { Id = v, CancelledBy = new List<CancellationInfo>() }))
-        };
         var kriteria = new List<AnalysisKriteriumInfo> { Kriterium(1, 10), Kriterium(2, 20), Kriterium(3, 30, 31) };
 
-        kriteria.ProcessCancelations("K1", "V10", new RusiKriteriaVariantyModel
-        {
-            RusiKriteria = new uint[] { 2 },
-            RusiVarianty = new[] { new RusiVariantuModel { KriteriumId = 3, VariantaId = 31 } }
-        });
+        kriteria.ProcessCancelations("K1", "V10", CancelsK2AndVariant31);
 
         Assert.True(kriteria[1].IsCanceled);
         Assert.Equal(("K1", "V10"), (kriteria[1].CancelledBy.Single().KriteriumName, kriteria[1].CancelledBy.Single().VariantaName));
         Assert.False(kriteria[2].IsCanceled);
         Assert.True(kriteria[2].VariantInfos[1].IsCanceled);
         Assert.False(kriteria[2].VariantInfos[0].IsCanceled);
+    }
+
+    [Fact]
+    public void ChangedAnswer_WithdrawsItsCancellations_AndAnsweredIgnoresCancelledAndPermanent()
+    {
+        var permanent = Kriterium(4, 40);
+        permanent.IsAnswerPermanent = true;
+        var kriteria = new List<AnalysisKriteriumInfo> { Kriterium(1, 10), Kriterium(2, 20), Kriterium(3, 30, 31), permanent };
+        kriteria[0].VariantInfos[0].IsSelected = true;
+        kriteria.ProcessCancelations("K1", "V10", CancelsK2AndVariant31);
+
+        kriteria[2].VariantInfos[1].IsSelected = true;
+        Assert.False(kriteria.AreAllAnswered());
+        kriteria[2].VariantInfos[1].IsSelected = false;
+        kriteria[2].VariantInfos[0].IsSelected = true;
+        Assert.True(kriteria.AreAllAnswered());
+
+        kriteria.WithdrawCancelations("K1");
+        Assert.False(kriteria[1].IsCanceled);
+        Assert.False(kriteria[2].VariantInfos[1].IsCanceled);
+        Assert.False(kriteria.AreAllAnswered());
     }
 
     [Fact]

@@ -36,6 +36,7 @@ namespace Alriren.Modules.Map
             containerRegistry.RegisterDialog<Dialogs.Views.GenerateSestavaDialog>();
             containerRegistry.RegisterDialog<Dialogs.Views.InputUsekInfoDialog>();
             containerRegistry.RegisterDialog<Dialogs.Views.CreateSectionDialog>();
+            containerRegistry.RegisterDialog<Dialogs.Views.CancellationsPreviewDialog>();
         }
     }
 }

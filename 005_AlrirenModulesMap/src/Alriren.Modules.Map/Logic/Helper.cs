@@ -31,6 +31,37 @@ public static class Helper
             va.CancelledBy.Add(new CancellationInfo { VariantaName = variantaName, KriteriumName = kriteriumName });
         }
     }
+
+    /// <summary>
+    /// Odvolání zrušení, která způsobila dřívější odpověď na kritérium
+    /// </summary>
+    public static void WithdrawCancelations(this List<AnalysisKriteriumInfo> kriteria, string kriteriumName)
+    {
+        foreach (var kr in kriteria)
+        {
+            RemoveCancelations(kr.CancelledBy, kriteriumName);
+            foreach (var va in kr.VariantInfos)
+            {
+                RemoveCancelations(va.CancelledBy, kriteriumName);
+            }
+        }
+    }
+
+    private static void RemoveCancelations(ICollection<CancellationInfo> cancelledBy, string kriteriumName)
+    {
+        foreach (var c in cancelledBy.Where(c => c.KriteriumName == kriteriumName).ToList())
+        {
+            cancelledBy.Remove(c);
+        }
+    }
+
+    /// <summary>
+    /// Každé kritérium, které není zrušené ani pevně dané úsekem, má vybranou nezrušenou variantu
+    /// </summary>
+    public static bool AreAllAnswered(this IEnumerable<AnalysisKriteriumInfo> kriteria)
+    {
+        return kriteria.Where(k => !k.IsCanceled && !k.IsAnswerPermanent).All(k => k.VariantInfos.Any(v => v.IsSelected && !v.IsCanceled));
+    }
     #endregion
 
 

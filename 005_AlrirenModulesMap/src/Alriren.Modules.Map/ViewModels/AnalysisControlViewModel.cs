@@ -98,6 +98,7 @@ namespace Alriren.Modules.Map.ViewModels
             if (isHistoric)
             {
                 _vyhodnoceniInfo = navigationContext.Parameters.GetValue<VyhodnoceniInfo>("vyhodnoceniInfo");
+                _usek = navigationContext.Parameters.GetValue<UsekBasicInfo>("usek");
             }
             else
             {

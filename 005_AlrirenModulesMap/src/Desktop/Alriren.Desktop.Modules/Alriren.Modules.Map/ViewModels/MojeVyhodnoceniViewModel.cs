@@ -173,7 +173,7 @@ namespace Alriren.Modules.Map.ViewModels
         {
             var vyhodnoceniInfo = _mapper.Map<VyhodnoceniInfo>(vyhodnoceni);
             vyhodnoceniInfo.UsekId = UsekInfo.Id;
-            _regionManager.RequestNavigate("ControlAndNavigationRegion", "AnalysisControlView", new NavigationParameters { { "isHistoric", true }, { "vyhodnoceniInfo", vyhodnoceniInfo } });
+            _regionManager.RequestNavigate("ControlAndNavigationRegion", "AnalysisControlView", new NavigationParameters { { "isHistoric", true }, { "vyhodnoceniInfo", vyhodnoceniInfo }, { "usek", UsekInfo } });
         }
         #endregion
         #region _deleteCommand.execute
