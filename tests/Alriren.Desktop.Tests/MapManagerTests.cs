@@ -7,18 +7,18 @@ public class MapManagerTests
 {
     private readonly MapManager _mapManager = new(TestConfiguration.Create(), null, null, null, null, null);
 
-    [Theory]
-    [InlineData(7)]
-    [InlineData(12)]
-    [InlineData(18)]
-    public void PointSurvivesConversionToPixelsAndBack(int zoom)
+    [Fact]
+    public void PointSurvivesConversionToPixelsAndBack()
     {
-        var pixels = _mapManager.LonLatToPixels(new Coordinates(49.19512, 16.60796), zoom);
+        foreach (var zoom in new[] { 7, 12, 18 })
+        {
+            var pixels = _mapManager.LonLatToPixels(new Coordinates(49.19512, 16.60796), zoom);
 
-        var back = _mapManager.PixelsToLonLat(pixels.TilePosition.X, pixels.TilePosition.Y, zoom, pixels.Offsets.X, pixels.Offsets.Y);
+            var back = _mapManager.PixelsToLonLat(pixels.TilePosition.X, pixels.TilePosition.Y, zoom, pixels.Offsets.X, pixels.Offsets.Y);
 
-        Assert.Equal(49.19512, back.Latitude, 9);
-        Assert.Equal(16.60796, back.Longitude, 9);
+            Assert.Equal(49.19512, back.Latitude, 9);
+            Assert.Equal(16.60796, back.Longitude, 9);
+        }
     }
 
     [Fact]
