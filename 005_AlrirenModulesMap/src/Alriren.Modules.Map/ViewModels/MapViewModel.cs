@@ -206,9 +206,10 @@ public class MapViewModel : ViewModelBase
             return;
         }
         var edges = _mapManager.ReloadEdgeLines(_zoom);
+        double Pixels(LineInMap line) => line.Tile * TileSize + line.Offset;
         var newCenter = new Point(
-            Math.Clamp(_center.X - (position.X - start.X), edges.West.Tile * TileSize + edges.West.Offset, edges.East.Tile * TileSize + edges.East.Offset),
-            Math.Clamp(_center.Y - (position.Y - start.Y), edges.North.Tile * TileSize + edges.North.Offset, edges.South.Tile * TileSize + edges.South.Offset));
+            Math.Clamp(_center.X - (position.X - start.X), Pixels(edges.West), Pixels(edges.East)),
+            Math.Clamp(_center.Y - (position.Y - start.Y), Pixels(edges.North), Pixels(edges.South)));
         var shift = _center - newCenter;
         if (shift.Length == 0)
         {
