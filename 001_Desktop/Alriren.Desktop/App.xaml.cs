@@ -8,7 +8,6 @@ using Alriren.Desktop.Views;
 using Alriren.Modules.LoginAndRegistration;
 using Alriren.Modules.Map;
 using Alriren.Modules.Map.Cache;
-using Alriren.Modules.Map.Logic;
 using AutoMapper;
 using Microsoft.Extensions.Configuration;
 using Prism.Ioc;
@@ -61,7 +60,7 @@ namespace Alriren.Desktop
             containerRegistry.Register<IVyhodnoceniService, VyhodnoceniService>();
 
             containerRegistry.RegisterSingleton<ITileCache, TileCache>();
-            containerRegistry.RegisterSingleton<MapManager>();
+            // MapManager se neregistruje: drží body přihlášeného uživatele, každá nová mapa (po odhlášení) dostane vlastní
             containerRegistry.RegisterInstance<IMapper>(new MapperConfiguration(c => c.AddProfile<MappingProfile>()).CreateMapper());
 
             containerRegistry.RegisterForNavigation<MainView>();

@@ -18,8 +18,10 @@ namespace Prism.Mvvm
 
         protected virtual bool SetProperty<T>(ref T storage, T value, Action onChanged, [CallerMemberName] string propertyName = null)
         {
-            if (!SetProperty(ref storage, value, propertyName)) return false;
+            if (EqualityComparer<T>.Default.Equals(storage, value)) return false;
+            storage = value;
             onChanged?.Invoke();
+            RaisePropertyChanged(propertyName);
             return true;
         }
 

@@ -1,9 +1,10 @@
-// Stand-in for Prism (Prism.Regions): Prism.Wpf and Prism.Core are not served here. Only the members the project calls.
+// Stand-in for Prism (Prism.Regions, Prism.Navigation.IDestructible): Prism.Wpf and Prism.Core are not served here. Only the members the project calls.
 using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Prism.Ioc;
+using Prism.Navigation;
 
 [assembly: XmlnsDefinition("http://prismlibrary.com/", "Prism.Regions")]
 
@@ -52,14 +53,26 @@ namespace Prism.Regions
         bool KeepAlive { get; }
     }
 
+    public interface IRegion
+    {
+        void RemoveAll();
+    }
+
+    public interface IRegionCollection
+    {
+        IRegion this[string regionName] { get; }
+    }
+
     public interface IRegionManager
     {
+        IRegionCollection Regions { get; }
+
         void RequestNavigate(string regionName, string source);
 
         void RequestNavigate(string regionName, string source, NavigationParameters navigationParameters);
     }
 
-    public class RegionManager : IRegionManager
+    public class RegionManager : IRegionManager, IRegionCollection
     {
         public static readonly DependencyProperty RegionNameProperty = DependencyProperty.RegisterAttached(
             "RegionName", typeof(string), typeof(RegionManager), new PropertyMetadata(null, OnRegionNameChanged));
@@ -80,6 +93,11 @@ namespace Prism.Regions
             }
         }
 
+        public IRegionCollection Regions => this;
+
+        /// <summary>A region whose ContentControl exists; KeyNotFoundException otherwise, as in Prism.</summary>
+        public IRegion this[string regionName] => _regions[regionName].Host != null ? _regions[regionName] : throw new KeyNotFoundException(regionName);
+
         public void RequestNavigate(string regionName, string source) => RequestNavigate(regionName, source, null);
 
         public void RequestNavigate(string regionName, string source, NavigationParameters navigationParameters)
@@ -91,7 +109,7 @@ namespace Prism.Regions
                 _regions[regionName] = new Region { Pending = r => r.Navigate(source, context) };
         }
 
-        private class Region
+        private class Region : IRegion
         {
             private readonly List<(string Name, FrameworkElement View)> _views = new();
 
@@ -120,6 +138,18 @@ namespace Prism.Regions
                 Host.Content = view;
                 (view.DataContext as INavigationAware)?.OnNavigatedTo(context);
             }
+
+            /// <summary>Removes every view without navigating from it; a removed view or view model that is IDestructible is destroyed, as in Prism.</summary>
+            public void RemoveAll()
+            {
+                Host.Content = null;
+                foreach (var (_, view) in _views)
+                {
+                    (view as IDestructible)?.Destroy();
+                    (view.DataContext as IDestructible)?.Destroy();
+                }
+                _views.Clear();
+            }
         }
     }
 
@@ -135,5 +165,13 @@ namespace Prism.Regions
             if (viewModelType != null)
                 view.DataContext = ContainerLocator.Container.Resolve(viewModelType);
         }
+    }
+}
+
+namespace Prism.Navigation
+{
+    public interface IDestructible
+    {
+        void Destroy();
     }
 }

@@ -69,6 +69,12 @@ namespace Alriren.Desktop.ViewModels
             _settingsService.ShouldSaveLogin = false;
             _settingsService.IsUserLoggedIn = false;
             _regionManager.RequestNavigate("MainRegion", "LoginAndRegistrationView");
+
+            // další přihlášení začne jako první: mapa se otevře a pohledy i view modely obou regionů vzniknou znovu
+            _regionManager.Regions["ControlAndNavigationRegion"].RemoveAll();
+            _regionManager.Regions["ContentRegion"].RemoveAll();
+            _isMapOpened = false;
+            UsekNazev = string.Empty;
         }
 
         /// <summary>

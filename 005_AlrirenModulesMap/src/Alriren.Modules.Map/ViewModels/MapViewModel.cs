@@ -15,6 +15,7 @@ using Alriren.Modules.Map.Logic;
 using AutoMapper;
 using Prism.Commands;
 using Prism.Events;
+using Prism.Navigation;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 using System.Collections.ObjectModel;
@@ -29,7 +30,7 @@ namespace Alriren.Modules.Map.ViewModels;
 /// Pozice se počítají v pixelech celé mapy při aktuálním zoomu (dlaždice * velikost dlaždice + posun v ní).
 /// </summary>
 [SupportedOSPlatform("windows10.0.19041.0")]
-public class MapViewModel : ViewModelBase
+public class MapViewModel : ViewModelBase, IDestructible
 {
     #region Fields
 
@@ -178,6 +179,15 @@ public class MapViewModel : ViewModelBase
         {
             _mapManager.SaveMapPosition(ToInsideMap(_center), _zoom);
         }
+    }
+
+    /// <summary>
+    /// Mapa odebraná z regionu (odhlášení) už nenačítá ani neukládá pozici, i když odebíraným událostem dál naslouchá
+    /// </summary>
+    public void Destroy()
+    {
+        _updateTimer.Stop();
+        _mapConfiguration = null;
     }
 
     #endregion
