@@ -18,7 +18,11 @@ namespace Alriren.Desktop.CustomControls
         protected override void OnMouseUp(MouseButtonEventArgs e)
         {
             base.OnMouseUp(e);
-            MapAreaInfo = new MapAreaInfo { SelectedArea = SelectedRect };
+            // výběr končí jen puštěním levého tlačítka, pravé otevírá kontextovou nabídku mapy
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                MapAreaInfo = new MapAreaInfo { SelectedArea = SelectedRect };
+            }
         }
     }
 }

@@ -5,6 +5,7 @@ using Alriren.Desktop.Business.Models.LokTypy;
 using Alriren.Desktop.Business.Models.Map;
 using Alriren.Desktop.Business.Models.Skupiny;
 using Alriren.Desktop.Business.Models.Vyhodnoceni;
+using Alriren.Desktop.Business.Models.Useky;
 using Alriren.Desktop.Core;
 using Alriren.Desktop.Core.BaseClases;
 using Alriren.Desktop.Extensions;
@@ -138,8 +139,11 @@ public class MapViewModel : ViewModelBase, IDestructible
         set => SetProperty(ref _mapAreaInfo, value, ZoomToSelectedArea);
     }
 
-    public DelegateCommand<PointInfo> PointClickCommand => _pointClickCommand ??= new DelegateCommand<PointInfo>(point =>
-        _regionManager.RequestNavigate("ControlAndNavigationRegion", "UsekDetailControlPanelView", new NavigationParameters { { "usek", point.Medailonek } }));
+    public DelegateCommand<PointInfo> PointClickCommand => _pointClickCommand ??= new DelegateCommand<PointInfo>(async point =>
+    {
+        await LoadVyhodnoceniLast(point.Medailonek);
+        _regionManager.RequestNavigate("ControlAndNavigationRegion", "UsekDetailControlPanelView", new NavigationParameters { { "usek", point.Medailonek } });
+    });
 
     public DelegateCommand<LokTypModel> CreateUsekCommand => _createUsekCommand ??= new DelegateCommand<LokTypModel>(ExecuteCreateUsekCommand);
 
@@ -175,10 +179,6 @@ public class MapViewModel : ViewModelBase, IDestructible
     {
         base.OnNavigatedFrom(navigationContext);
         _updateTimer.Stop();
-        if (_mapConfiguration != null)
-        {
-            _mapManager.SaveMapPosition(ToInsideMap(_center), _zoom);
-        }
     }
 
     /// <summary>
@@ -299,6 +299,8 @@ public class MapViewModel : ViewModelBase, IDestructible
         }
         Tiles = new ObservableCollection<TileInfo>(tileInfos);
         PlaceSkajonPolygons();
+        // pozice se ukládá po každém posunu, zoomu i změně velikosti, aby ji nepřišlo zavření okna ani odhlášení
+        _mapManager.SaveMapPosition(ToInsideMap(_center), _zoom);
         await LoadPoints();
     }
 
@@ -422,9 +424,13 @@ public class MapViewModel : ViewModelBase, IDestructible
         await Load();
     }
 
-    private async void OnPointToolTipOpened(object? sender, EventArgs e)
+    private async void OnPointToolTipOpened(object? sender, EventArgs e) => await LoadVyhodnoceniLast(((PointInfo)sender!).Medailonek);
+
+    /// <summary>
+    /// Poslední uzamčená pasportizace úseku s náhledem první fotografie, pro tooltip bodu i detail úseku; načítá se jen jednou
+    /// </summary>
+    private async Task LoadVyhodnoceniLast(UsekMedailonek medailonek)
     {
-        var medailonek = ((PointInfo)sender!).Medailonek;
         if (medailonek.VyhodnoceniToolTipChecked)
         {
             return;
@@ -458,7 +464,7 @@ public class MapViewModel : ViewModelBase, IDestructible
         }
         if (!canCreate.CanCreate)
         {
-            var reasons = (canCreate.ViolationDetails?.UsekyVOkoli ?? Enumerable.Empty<Desktop.Business.Models.Useky.UsekModel>()).Select(u => $"V okolí už je úsek {u.Nazev}.")
+            var reasons = (canCreate.ViolationDetails?.UsekyVOkoli ?? Enumerable.Empty<UsekModel>()).Select(u => $"V okolí už je úsek {u.Nazev}.")
                 .Concat((canCreate.ViolationDetails?.NenalezeneOblastiProTyp ?? new()).Select(o => $"Místo neleží v oblasti {o.Nazev}."));
             _dialogService.ShowErrorMessageDialog("Úsek zde nelze založit.\n" + string.Join("\n", reasons), "Založení úseku");
             return;

@@ -1,6 +1,7 @@
 using Alriren.Desktop.Business.Models.Lokality;
 using Alriren.Modules.Map.ViewModels;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Alriren.Modules.Map.Views
 {
@@ -14,7 +15,7 @@ namespace Alriren.Modules.Map.Views
             InitializeComponent();
         }
 
-        private void Lokality_SelectionChanged(object sender, SelectionChangedEventArgs e)
-            => ((LokalitaListViewModel)DataContext).SelectedLokalitaCommand.Execute(((DataGrid)sender).SelectedItem as LokalitaInfo);
+        private void Lokalita_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+            => ((LokalitaListViewModel)DataContext).SelectedLokalitaCommand.Execute(((DataGridRow)sender).Item as LokalitaInfo);
     }
 }

@@ -1,6 +1,7 @@
 using Alriren.Desktop.Business.Models.Objekty;
 using Alriren.Modules.Map.ViewModels;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Alriren.Modules.Map.Views
 {
@@ -14,7 +15,7 @@ namespace Alriren.Modules.Map.Views
             InitializeComponent();
         }
 
-        private void Objekty_SelectionChanged(object sender, SelectionChangedEventArgs e)
-            => ((ObjektListViewModel)DataContext).SelectedObjektCommand.Execute(((DataGrid)sender).SelectedItem as ObjektInfo);
+        private void Objekt_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+            => ((ObjektListViewModel)DataContext).SelectedObjektCommand.Execute(((DataGridRow)sender).Item as ObjektInfo);
     }
 }

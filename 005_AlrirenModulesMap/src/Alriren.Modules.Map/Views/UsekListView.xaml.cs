@@ -1,6 +1,7 @@
 using Alriren.Desktop.Business.Models.Useky;
 using Alriren.Modules.Map.ViewModels;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Alriren.Modules.Map.Views
 {
@@ -14,7 +15,7 @@ namespace Alriren.Modules.Map.Views
             InitializeComponent();
         }
 
-        private void Useky_SelectionChanged(object sender, SelectionChangedEventArgs e)
-            => ((UsekListViewModel)DataContext).SelectedRowCommand.Execute(((DataGrid)sender).SelectedItem as UsekFullInfo);
+        private void Usek_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+            => ((UsekListViewModel)DataContext).SelectedRowCommand.Execute(((DataGridRow)sender).Item as UsekFullInfo);
     }
 }
