@@ -59,7 +59,15 @@ namespace Alriren.Desktop.CustomControls
             string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
             if (files != null && files.Length > 0)
             {
-                byte[] imageData = File.ReadAllBytes(files[0]);
+                byte[] imageData;
+                try
+                {
+                    imageData = File.ReadAllBytes(files[0]);
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    return;
+                }
                 if (!ValidationHelper.IsFotoValid(imageData))
                 {
                     return;
