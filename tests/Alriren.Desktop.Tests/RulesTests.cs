@@ -5,6 +5,7 @@ using Alriren.Desktop.Business.QueryModels.Useky;
 using Alriren.Desktop.Services.Helpers;
 using Alriren.Desktop.Validation;
 using Alriren.Desktop.Validation.Models;
+using Alriren.Modules.Map.Dialogs.ViewModels;
 using Alriren.Modules.Map.Logic;
 using System.Collections.ObjectModel;
 
@@ -45,6 +46,21 @@ public class RulesTests
 
         var none = PostUsek.CreatePostUsek(SectionData(null, null));
         Assert.Null(none.StaniceniOd);
+    }
+
+    [Fact]
+    public void CreateSectionDialog_EnablesCreateWhenLengthOrHeightIsTypedLast()
+    {
+        var dialog = new CreateSectionDialogViewModel(null!, null!, null!, null!, null!, null!) { CreateSectionData = SectionData(null, null) };
+        dialog.CreateSectionData.Lenght = dialog.CreateSectionData.Height = null!;
+        var command = dialog.CreateUsekCommand;
+        var raised = 0;
+        command.CanExecuteChanged += (_, _) => raised++;
+
+        dialog.CreateSectionData.Lenght = "40";
+        Assert.Equal((1, false), (raised, command.CanExecute()));
+        dialog.CreateSectionData.Height = "5";
+        Assert.Equal((2, true), (raised, command.CanExecute()));
     }
 
     private static AnalysisKriteriumInfo Kriterium(uint id, params uint[] variants) => new()

@@ -77,7 +77,9 @@ public class UsekListViewModel : ViewModelBase
                 Useky.Remove(usek);
             }
             catch
-            { }
+            {
+                _dialogService.ShowErrorMessageDialog($"Úsek {usek.Nazev} se nepodařilo smazat.");
+            }
         }
     }
 
@@ -142,6 +144,7 @@ public class UsekListViewModel : ViewModelBase
             }
             catch
             {
+                _dialogService.ShowErrorMessageDialog("Úseky se nepodařilo načíst.");
                 return;
             }
         }

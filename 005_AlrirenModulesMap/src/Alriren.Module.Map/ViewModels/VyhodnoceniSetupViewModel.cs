@@ -115,6 +115,7 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
             }
             catch (Exception)
             {
+                _dialogService.ShowErrorMessageDialog("Nelze uložit popis");
             }
         }
     }
@@ -163,7 +164,9 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
             await _vyhodnoceniService.ChangeFotoOrder(_vyhodnoceniInfo.Id, _mapper.Map<IEnumerable<VyhodnoceniFoto>>(ImageInfo));
         }
         catch
-        { }
+        {
+            _dialogService.ShowErrorMessageDialog("Nelze uložit pořadí fotografií");
+        }
     }
 
     private async void ExecuteImageChangedCommand(ImageChangedEventArgs e)
@@ -184,6 +187,7 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
         {
             var indexOfImage = ImageInfo.IndexOf(e.ChangedImage);
             ImageInfo[indexOfImage] = new Desktop.Business.Models.Vyhodnoceni.ImageInfo { Order = e.ChangedImage.Order };
+            _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(i => i.Id.HasValue) });
 
             _dialogService.ShowErrorMessageDialog("Nelze nahrát fotografii");
         }
@@ -243,9 +247,10 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
             {
                 var index = shouldFillOnlyEmptySpaces ? ImageInfo.IndexOf(ImageInfo.First(m => m.ImageData == null)) : GetFotoIndex(ref currentImageIndex); // nejdrive zacinat na prvnich neobsazenych nebo pokud nulove aniz by bylo nutne prepsat jiz jiz nahrane fotky
 
-                if (ImageInfo[index].Id.HasValue)
+                // fotografie, kterou nelze smazat, zůstane na své pozici
+                if (ImageInfo[index].Id.HasValue && !await DeleteFoto(ImageInfo[index].Id.Value))
                 {
-                    await DeleteFoto(ImageInfo[index].Id.Value);
+                    continue;
                 }
 
                 try
@@ -256,7 +261,12 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
                     _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(p => p.Id.HasValue) });
                 }
                 catch
-                { }
+                {
+                    ImageInfo[index] = new Desktop.Business.Models.Vyhodnoceni.ImageInfo { Order = index + 1 };
+                    _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(p => p.Id.HasValue) });
+
+                    _dialogService.ShowErrorMessageDialog("Nelze nahrát fotografii");
+                }
 
             }
         }
@@ -313,20 +323,28 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
 
         if (imageInfo.Id.HasValue)
         {
-            await DeleteFoto(imageInfo.Id.Value);
+            if (!await DeleteFoto(imageInfo.Id.Value))
+            {
+                ImageInfo[indexOfImage] = imageInfo;
+                return;
+            }
             _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(i => i.Id.HasValue) });
         }
     }
 
-    private async Task DeleteFoto(uint fotoId)
+    private async Task<bool> DeleteFoto(uint fotoId)
     {
         try
         {
             await _vyhodnoceniService.DeleteFoto(_vyhodnoceniInfo.Id, fotoId);
+            return true;
         }
         catch (Exception)
         {
+            _dialogService.ShowErrorMessageDialog("Nelze smazat fotografii");
         }
+
+        return false;
     }
 
     #endregion

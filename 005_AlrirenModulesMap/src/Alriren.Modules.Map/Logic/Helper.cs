@@ -35,23 +35,27 @@ public static class Helper
     /// <summary>
     /// Odvolání zrušení, která způsobila dřívější odpověď na kritérium
     /// </summary>
-    public static void WithdrawCancelations(this List<AnalysisKriteriumInfo> kriteria, string kriteriumName)
+    /// <returns>odvolaná zrušení s jejich seznamy, aby je šlo vrátit</returns>
+    public static List<(ICollection<CancellationInfo> CancelledBy, CancellationInfo Cancellation)> WithdrawCancelations(this List<AnalysisKriteriumInfo> kriteria, string kriteriumName)
     {
+        var withdrawn = new List<(ICollection<CancellationInfo> CancelledBy, CancellationInfo Cancellation)>();
         foreach (var kr in kriteria)
         {
-            RemoveCancelations(kr.CancelledBy, kriteriumName);
+            RemoveCancelations(kr.CancelledBy, kriteriumName, withdrawn);
             foreach (var va in kr.VariantInfos)
             {
-                RemoveCancelations(va.CancelledBy, kriteriumName);
+                RemoveCancelations(va.CancelledBy, kriteriumName, withdrawn);
             }
         }
+        return withdrawn;
     }
 
-    private static void RemoveCancelations(ICollection<CancellationInfo> cancelledBy, string kriteriumName)
+    private static void RemoveCancelations(ICollection<CancellationInfo> cancelledBy, string kriteriumName, List<(ICollection<CancellationInfo> CancelledBy, CancellationInfo Cancellation)> withdrawn)
     {
         foreach (var c in cancelledBy.Where(c => c.KriteriumName == kriteriumName).ToList())
         {
             cancelledBy.Remove(c);
+            withdrawn.Add((cancelledBy, c));
         }
     }
 

@@ -121,10 +121,18 @@ namespace Alriren.Modules.Map.ViewModels
                 }
                 catch (Exception)
                 {
+                    _dialogService.ShowErrorMessageDialog("Vyhodnocení se nepodařilo založit.");
+                    _regionManager.RequestNavigate("ControlAndNavigationRegion", "UsekDetailControlPanelView");
                     return;
                 }
             }
             _kriteria = await GetKriteria();
+            if (_kriteria == null)
+            {
+                _dialogService.ShowErrorMessageDialog("Kritéria vyhodnocení se nepodařilo načíst.");
+                _regionManager.RequestNavigate("ControlAndNavigationRegion", "UsekDetailControlPanelView");
+                return;
+            }
             if (isHistoric)
             {
                 _startingIndex = await ProcessHistoricOdpovedi();
@@ -229,7 +237,8 @@ namespace Alriren.Modules.Map.ViewModels
                 }
                 catch (Exception)
                 {
-                    return 0;
+                    _dialogService.ShowErrorMessageDialog($"Nepodařilo se načíst, co ruší odpověď na kritérium {kriterium.Name}.");
+                    continue;
                 }
                 _kriteria.ProcessCancelations(kriterium.Name!, varianta.Name!, cancelKriteria);
             }
@@ -281,7 +290,8 @@ namespace Alriren.Modules.Map.ViewModels
             }
             if (isHistoric)
             {
-                if (_kriteria.Where(k => !k.IsCanceled && !k.IsAnswerPermanent).OrderBy(k => k.Order).Last().VariantInfos.Any(v => v.IsSelected))
+                // bez otevřeného kritéria je vše zodpovězeno
+                if (_kriteria.Where(k => !k.IsCanceled && !k.IsAnswerPermanent).OrderBy(k => k.Order).LastOrDefault()?.VariantInfos.Any(v => v.IsSelected) ?? true)
                 {
                     _allKriteriaAnswered = true;
                 }

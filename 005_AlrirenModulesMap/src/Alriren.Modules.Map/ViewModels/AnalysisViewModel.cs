@@ -145,11 +145,12 @@ public class AnalysisViewModel : ViewModelBase
         {
             return;
         }
+        var previous = kriterium.VariantInfos.FirstOrDefault(v => v.IsSelected);
         foreach (var v in kriterium.VariantInfos)
         {
             v.IsSelected = v == varianta;
         }
-        _kriteria.WithdrawCancelations(kriterium.Name);
+        var withdrawn = _kriteria.WithdrawCancelations(kriterium.Name);
         try
         {
             _kriteria.ProcessCancelations(kriterium.Name, varianta.Name, await _variantyService.GetRusiKriteraVariantyAsync(kriterium.Id, varianta.Id));
@@ -160,7 +161,15 @@ public class AnalysisViewModel : ViewModelBase
         }
         catch (Exception)
         {
+            // uložená zůstává dřívější odpověď: vrátí se i se svými zrušeními
+            foreach (var v in kriterium.VariantInfos)
+            {
+                v.IsSelected = v == previous;
+            }
+            _kriteria.WithdrawCancelations(kriterium.Name);
+            withdrawn.ForEach(w => w.CancelledBy.Add(w.Cancellation));
             _dialogService.ShowErrorMessageDialog("Odpověď se nepodařilo uložit.");
+            Refresh();
             return;
         }
 

@@ -1,9 +1,11 @@
 using Alriren.Desktop.Business.Models.Lokality;
 using Alriren.Desktop.Core.BaseClases;
+using Alriren.Desktop.Extensions;
 using Alriren.Desktop.Services.Interfaces;
 using AutoMapper;
 using Prism.Commands;
 using Prism.Regions;
+using Prism.Services.Dialogs;
 using System.Collections.ObjectModel;
 
 namespace Alriren.Modules.Map.ViewModels;
@@ -16,14 +18,16 @@ public class LokalitaListViewModel : ViewModelBase
     private readonly ILokalityService _lokalityService;
     private readonly IRegionManager _regionManager;
     private readonly IMapper _mapper;
+    private readonly IDialogService _dialogService;
     private ObservableCollection<LokalitaInfo>? _lokality;
     private DelegateCommand<LokalitaInfo>? _selectedLokalitaCommand;
 
-    public LokalitaListViewModel(ILokalityService lokalityService, IRegionManager regionManager, IMapper mapper)
+    public LokalitaListViewModel(ILokalityService lokalityService, IRegionManager regionManager, IMapper mapper, IDialogService dialogService)
     {
         _lokalityService = lokalityService;
         _regionManager = regionManager;
         _mapper = mapper;
+        _dialogService = dialogService;
     }
 
     public ObservableCollection<LokalitaInfo>? Lokality
@@ -49,6 +53,7 @@ public class LokalitaListViewModel : ViewModelBase
         }
         catch (Exception)
         {
+            _dialogService.ShowErrorMessageDialog("Lokality se nepodařilo načíst.");
         }
     }
 }

@@ -1,9 +1,11 @@
 using Alriren.Desktop.Business.Models.Objekty;
 using Alriren.Desktop.Core.BaseClases;
+using Alriren.Desktop.Extensions;
 using Alriren.Desktop.Services.Interfaces;
 using AutoMapper;
 using Prism.Commands;
 using Prism.Regions;
+using Prism.Services.Dialogs;
 using System.Collections.ObjectModel;
 
 namespace Alriren.Modules.Map.ViewModels;
@@ -16,14 +18,16 @@ public class ObjektListViewModel : ViewModelBase
     private readonly IObjektyService _objektyService;
     private readonly IRegionManager _regionManager;
     private readonly IMapper _mapper;
+    private readonly IDialogService _dialogService;
     private ObservableCollection<ObjektInfo>? _objekty;
     private DelegateCommand<ObjektInfo>? _selectedObjektCommand;
 
-    public ObjektListViewModel(IObjektyService objektyService, IRegionManager regionManager, IMapper mapper)
+    public ObjektListViewModel(IObjektyService objektyService, IRegionManager regionManager, IMapper mapper, IDialogService dialogService)
     {
         _objektyService = objektyService;
         _regionManager = regionManager;
         _mapper = mapper;
+        _dialogService = dialogService;
     }
 
     public ObservableCollection<ObjektInfo>? Objekty
@@ -50,6 +54,8 @@ public class ObjektListViewModel : ViewModelBase
         }
         catch (Exception)
         {
+            Objekty = null;
+            _dialogService.ShowErrorMessageDialog("Objekty lokality se nepodařilo načíst.");
         }
     }
 }

@@ -1,10 +1,12 @@
 using Alriren.Desktop.Business.Models.Analyzy;
 using Alriren.Desktop.Business.Models.Useky;
 using Alriren.Desktop.Core.BaseClases;
+using Alriren.Desktop.Extensions;
 using Alriren.Desktop.Services.Interfaces;
 using AutoMapper;
 using Prism.Commands;
 using Prism.Regions;
+using Prism.Services.Dialogs;
 using System.Collections.ObjectModel;
 
 namespace Alriren.Modules.Map.ViewModels;
@@ -17,6 +19,7 @@ public class UsekDetailControlPanelViewModel : ViewModelBase
     private readonly IAnalyzaService _analyzaService;
     private readonly IRegionManager _regionManager;
     private readonly IMapper _mapper;
+    private readonly IDialogService _dialogService;
     private UsekMedailonek? _usek;
     private ObservableCollection<AnalyzaModel>? _analyzy;
     private AnalyzaModel? _selectedAnalyza;
@@ -24,11 +27,12 @@ public class UsekDetailControlPanelViewModel : ViewModelBase
     private DelegateCommand? _mojeVyhodnoceniCommand;
     private DelegateCommand? _detailCommand;
 
-    public UsekDetailControlPanelViewModel(IAnalyzaService analyzaService, IRegionManager regionManager, IMapper mapper)
+    public UsekDetailControlPanelViewModel(IAnalyzaService analyzaService, IRegionManager regionManager, IMapper mapper, IDialogService dialogService)
     {
         _analyzaService = analyzaService;
         _regionManager = regionManager;
         _mapper = mapper;
+        _dialogService = dialogService;
     }
 
     public UsekMedailonek? Usek
@@ -73,12 +77,15 @@ public class UsekDetailControlPanelViewModel : ViewModelBase
 
         Usek = navigationContext.Parameters.GetValue<UsekMedailonek>("usek") ?? Usek;
         DetailCommand.Execute();
+        Analyzy = null; // analýzy předchozího úseku nelze spustit
+        SelectedAnalyza = null;
         try
         {
             Analyzy = new ObservableCollection<AnalyzaModel>(await _analyzaService.GetAnalyzy(Usek!.LokTypInfo.Id));
         }
         catch (Exception)
         {
+            _dialogService.ShowErrorMessageDialog("Analýzy úseku se nepodařilo načíst.");
         }
     }
 }

@@ -58,6 +58,7 @@ public class UsekDetailViewModel : ViewModelBase
         }
         catch (Exception)
         {
+            _dialogService.ShowErrorMessageDialog("Pasportizace úseku se nepodařilo načíst.");
         }
     }
 }

@@ -115,6 +115,7 @@ namespace Alriren.Modules.Map.ViewModels
             }
             catch (Exception)
             {
+                _dialogService.ShowErrorMessageDialog("Úsek se nepodařilo založit.", "Založení úseku");
             }
         }
 
@@ -141,6 +142,10 @@ namespace Alriren.Modules.Map.ViewModels
         // Možná by bylo lepší rozdělit filtry do dvou pohledů, ale to si zase udělám svět 2x větší
         private void ResetFilter()
         {
+            if (Groups == null || LokTyps == null)
+            {
+                return; // filtry se nepodařilo načíst, načtou se při příští navigaci
+            }
             _resetingFilter = true;
             foreach (var g in Groups)
             {

@@ -126,6 +126,7 @@ namespace Alriren.Modules.Map.Logic
         public async Task UpdateChangedUseky()
         {
             IEnumerable<UsekModel>? newUseky = null;
+            var checkedAt = DateTime.Now; // změny během dotazu přijdou příště
             try
             {
                 newUseky = await _usekyService.GetUseky(_usekyLastChecked);
@@ -134,7 +135,7 @@ namespace Alriren.Modules.Map.Logic
             {
                 return;
             }
-            _usekyLastChecked = DateTime.Now;
+            _usekyLastChecked = checkedAt;
 
             var pointInfos = CreatePointInfos(newUseky);
 
@@ -161,6 +162,7 @@ namespace Alriren.Modules.Map.Logic
                 || _groupsFilter == null)
             {
                 IEnumerable<UsekModel> newUseky;
+                var checkedAt = DateTime.Now;
 
                 try
                 {
@@ -173,7 +175,7 @@ namespace Alriren.Modules.Map.Logic
 
                 _useky = _mapper.Map<HashSet<UsekFullInfo>>(newUseky);
 
-                _usekyLastChecked = DateTime.Now;
+                _usekyLastChecked = checkedAt;
                 _points = new HashSet<PointInfo>(CreatePointInfos(newUseky));
             }
 

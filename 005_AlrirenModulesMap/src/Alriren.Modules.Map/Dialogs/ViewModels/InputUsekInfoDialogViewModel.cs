@@ -121,7 +121,7 @@ internal class InputUsekInfoDialogViewModel : DialogViewModelBase
     {
         base.OnDialogOpened(parameters);
 
-        LokTypy = new ObservableCollection<LokTypFilter>(parameters.GetValue<IEnumerable<LokTypFilter>>("lokTypy"));
+        LokTypy = new ObservableCollection<LokTypFilter>(parameters.GetValue<IEnumerable<LokTypFilter>>("lokTypy") ?? Enumerable.Empty<LokTypFilter>());
     }
     #endregion
 }

@@ -109,7 +109,7 @@ namespace Alriren.Modules.Map.ViewModels
                     }
                     catch (Exception)
                     {
-                        return;
+                        throw; // bez analýz nelze seznam obnovit: zůstane, jak je, a chybu ohlásí vnější catch
                     }
                     foreach (var item in mojeVyhodnoceni)
                     {
@@ -129,9 +129,15 @@ namespace Alriren.Modules.Map.ViewModels
                             MojeVyhodnoceni.Insert(index, item);
                         }
                     }
+                    //byla odebrána smazaná
+                    foreach (var smazane in MojeVyhodnoceni.Where(v => mojeVyhodnoceni.All(m => m.Id != v.Id)).ToList())
+                    {
+                        MojeVyhodnoceni.Remove(smazane);
+                    }
                 }
                 catch (Exception)
                 {
+                    _dialogService.ShowErrorMessageDialog("Vyhodnocení úseku se nepodařilo načíst.");
                 }
             }
             else
@@ -157,6 +163,8 @@ namespace Alriren.Modules.Map.ViewModels
                 }
                 catch (Exception)
                 {
+                    MojeVyhodnoceni = new ObservableCollection<MojeVyhodnoceni>();
+                    _dialogService.ShowErrorMessageDialog("Vyhodnocení úseku se nepodařilo načíst.");
                 }
             }
             _ea.GetEvent<ShowUsekNazevEvent>().Publish(new ShowUsekNazevEventArgs { Usek = UsekInfo.Nazev, Owner = "MojeVyhodnoceniView" });

@@ -116,6 +116,7 @@ public class MapControlViewModel : ViewModelBase
             }
             catch (Exception)
             {
+                _dialogService.ShowErrorMessageDialog("Úsek se nepodařilo založit.", "Založení úseku");
             }
         }
     }
@@ -199,6 +200,10 @@ public class MapControlViewModel : ViewModelBase
 
     private void SetDefaultLokTypFilter()
     {
+        if (LokTyps is null)
+        {
+            return; // typy lokalit se nepodařilo načíst
+        }
         var valuesToChange = new HashSet<uint>();
         foreach (var lt in LokTyps!)
         {
@@ -219,6 +224,10 @@ public class MapControlViewModel : ViewModelBase
 
     private void SetDefaultGroupFilter()
     {
+        if (Groups is null)
+        {
+            return; // skupiny se nepodařilo načíst
+        }
         var valuesToChange = new HashSet<uint>();
         foreach (var group in Groups!)
         {
@@ -309,7 +318,16 @@ public class MapControlViewModel : ViewModelBase
         {
             return;
         }
-        var skajons = (await _skajonService.GetSkajons()).OrderBy(s => s.Symbol);
+        IEnumerable<Skajon> skajons;
+        try
+        {
+            skajons = (await _skajonService.GetSkajons()).OrderBy(s => s.Symbol);
+        }
+        catch (Exception)
+        {
+            _dialogService.ShowErrorMessageDialog("Skajony se nepodařilo načíst.");
+            return;
+        }
         var skajonItems = new List<SkajonInfo>();
         foreach (var skajon in skajons)
         {
@@ -328,7 +346,15 @@ public class MapControlViewModel : ViewModelBase
         }
         else
         {
-            polys = await _skajonService.GetSkajonPolygons(skajon.Id);
+            try
+            {
+                polys = await _skajonService.GetSkajonPolygons(skajon.Id);
+            }
+            catch (Exception)
+            {
+                _dialogService.ShowErrorMessageDialog("Polygony skajonu se nepodařilo načíst.");
+                return;
+            }
         }
         _ea.GetEvent<ToggleSkajonEvent>()
             .Publish(new() { ShouldShow = skajon.IsChecked, SkajonPolygons = polys });

@@ -121,7 +121,9 @@ public class CreateSectionDialogViewModel : DialogViewModelBase
             .ObservesProperty(() => CreateSectionData.LocationId)
             .ObservesProperty(() => CreateSectionData.ObjectId)
             .ObservesProperty(() => CreateSectionData.Name)
-            .ObservesProperty(() => CreateSectionData.SideId));
+            .ObservesProperty(() => CreateSectionData.SideId)
+            .ObservesProperty(() => CreateSectionData.Lenght)
+            .ObservesProperty(() => CreateSectionData.Height));
 
     private DelegateCommand _assignedVariantSelectedCommand;
     public DelegateCommand AssignedVariantSelectedCommand =>
