@@ -98,6 +98,7 @@ public class LoginViewModel : ViewModelBase
                 _settingsService.IsUserLoggedIn = true;
                 _settingsService.ShouldSaveLogin = true;
                 _regionManager.RequestNavigate("MainRegion", "MainView");
+                return; // přihlášen obnoveným tokenem, přihlašovací údaje z konfigurace se nepoužijí
             }
             catch
             {
