@@ -5,25 +5,25 @@ using System.Diagnostics;
 namespace Alriren.Modules.Map.Logic;
 
 /// <summary>
-/// Заготовка - функции для проверки зависимостей
+/// Pomocné funkce: závislosti mezi odpověďmi na kritéria a otevření PDF
 /// </summary>
 public static class Helper
 {
-    #region [Проверка зависимостей]
+    #region [Kontrola závislostí]
 
     /// <summary>
-    /// Обновление списков Кем отменен
+    /// Aktualizace seznamů CancelledBy (čím je kritérium či varianta zrušena)
     /// </summary>
     public static void ProcessCancelations(this List<AnalysisKriteriumInfo> kriteria, string kriteriumName, string variantaName,  RusiKriteriaVariantyModel cancel)
     {
-        ///Отмена критерии
+        // Zrušení kritérií
         foreach (var c in cancel.RusiKriteria)
         {
             var kr = kriteria.Single(q => q.Id == c);
             kr.CancelledBy.Add(new CancellationInfo { VariantaName = variantaName, KriteriumName = kriteriumName });
         }
 
-        //Отмена вариантов
+        // Zrušení variant
         foreach (var c in cancel.RusiVarianty)
         {
             var kr = kriteria.Single(q => q.Id == c.KriteriumId);
@@ -70,7 +70,7 @@ public static class Helper
 
 
     /// <summary>
-    /// Открытие PDF во внешнем просмотрщике
+    /// Otevření PDF v externím prohlížeči
     /// </summary>
     public static void ShowPdf(byte[] data)
     {

@@ -1,7 +1,7 @@
 namespace Alriren.Modules.Map.Logic;
 
 /// <summary>
-/// Конфигурационный объект карты
+/// Konfigurace mapy (sekce MapConfig v appsettings.json)
 /// </summary>
 public class MapConfig
 {
@@ -14,7 +14,7 @@ public class MapConfig
 }
 
 /// <summary>
-/// Рамки карты сообщения от JS к C#
+/// Hranice mapy ve stupních zeměpisné délky a šířky
 /// </summary>
 public record MapLimits
 {
