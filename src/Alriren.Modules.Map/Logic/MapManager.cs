@@ -191,7 +191,7 @@ namespace Alriren.Modules.Map.Logic
         }
 
         public IEnumerable<PointInfo> PointFilterChanged(
-            HashSet<uint> changedLocationTypesId,
+            HashSet<uint> changedValues,
             ChangeType filterChangeType,
             FilterType filterType,
             int zoom,
@@ -202,25 +202,25 @@ namespace Alriren.Modules.Map.Logic
             {
                 if (filterChangeType == ChangeType.Add)
                 {
-                    _locationTypesFilter.AddRange(changedLocationTypesId);
+                    _locationTypesFilter.AddRange(changedValues);
                 }
                 else if (filterChangeType == ChangeType.Remove)
                 {
-                    _locationTypesFilter.RemoveRange(changedLocationTypesId);
+                    _locationTypesFilter.RemoveRange(changedValues);
                 }
             }
             else if (filterType == FilterType.Skupina)
             {
                 if (filterChangeType == ChangeType.Add)
                 {
-                    foreach (var item in changedLocationTypesId)
+                    foreach (var item in changedValues)
                     {
                         _groupsFilter.First(g => g.Id == item).IsShown = true;
                     }
                 }
                 else if (filterChangeType == ChangeType.Remove)
                 {
-                    foreach (var item in changedLocationTypesId)
+                    foreach (var item in changedValues)
                     {
                         _groupsFilter.First(g => g.Id == item).IsShown = false;
                     }

@@ -42,8 +42,8 @@ namespace Alriren.Modules.Map.ViewModels
         private bool? _allKriteriaAnswered;
         private int? _photosCount;
 
-        private const string _textA = "Kritéria";
-        private const string _textB = "Foto a popis";
+        private const string _changeToKriteria = "Kritéria";
+        private const string _changeToFotoAPopis = "Foto a popis";
 
         private DelegateCommand? _changeVyhodnoceniViewCommand;
         public DelegateCommand ChangeVyhodnoceniViewCommand =>
@@ -93,7 +93,7 @@ namespace Alriren.Modules.Map.ViewModels
         public override async void OnNavigatedTo(NavigationContext navigationContext)
         {
             base.OnNavigatedTo(navigationContext);
-            ChangeVyhodnoceniText = _textA;
+            ChangeVyhodnoceniText = _changeToKriteria;
             var isHistoric = navigationContext.Parameters.GetValue<bool>("isHistoric");
             if (isHistoric)
             {
@@ -163,9 +163,9 @@ namespace Alriren.Modules.Map.ViewModels
 
         private void ExecuteChangeVyhodnoceniViewCommand()
         {
-            if (ChangeVyhodnoceniText == _textB)
+            if (ChangeVyhodnoceniText == _changeToFotoAPopis)
             {
-                ChangeVyhodnoceniText = _textA;
+                ChangeVyhodnoceniText = _changeToKriteria;
                 _regionManager.RequestNavigate("ContentRegion", "VyhodnoceniSetupView", new NavigationParameters
                 {
                     { "shouldInitialize", _shouldInitialize }
@@ -173,7 +173,7 @@ namespace Alriren.Modules.Map.ViewModels
             }
             else
             {
-                ChangeVyhodnoceniText = _textB;
+                ChangeVyhodnoceniText = _changeToFotoAPopis;
                 _regionManager.RequestNavigate("ContentRegion", "AnalysisView", new NavigationParameters
                 {
                     { "vyhodnoceniInfo", _vyhodnoceniInfo },

@@ -42,14 +42,14 @@ public class MapControlViewModel : ViewModelBase
     private readonly IUsekyService _usekyService;
 
     private bool _isSelectAreaChecked;
-    private DelegateCommand? _onloadedCommand;
+    private DelegateCommand? _onLoadedCommand;
     private DelegateCommand<ContextMenu>? _showFiltrSkupinCommand;
     private DelegateCommand? _addUsekCommand;
     private ObservableCollection<LokTypFilter>? _lokTyps;
     private ObservableCollection<SkupinaFilter>? _groups;
     private DelegateCommand? _resetFilterCommand;
     private DelegateCommand<uint?>? _checkedLokTypCommand;
-    private DelegateCommand<uint?>? _uncheckedLoktypCommand;
+    private DelegateCommand<uint?>? _uncheckedLokTypCommand;
     private DelegateCommand<uint?>? _checkedSkupinaCommand;
     private DelegateCommand<uint?>? _uncheckedSkupinaCommand;
     private DelegateCommand<ZoomType?>? _changeZoomCommand;
@@ -66,7 +66,7 @@ public class MapControlViewModel : ViewModelBase
     public DelegateCommand AddUsekCommand => _addUsekCommand
         ??= new(ExecuteAddUsekCommand);
 
-    public DelegateCommand OnLoadedCommand => _onloadedCommand ??= new(ExecuteOnLoadedCommand);
+    public DelegateCommand OnLoadedCommand => _onLoadedCommand ??= new(ExecuteOnLoadedCommand);
 
     public DelegateCommand<ContextMenu> ShowFiltrSkupinCommand
         => _showFiltrSkupinCommand ??= new(ExecuteShowFiltrSkupinCommand);
@@ -107,7 +107,7 @@ public class MapControlViewModel : ViewModelBase
             return;
         }
 
-        var postModel = _dialogService.ShowCreateSectionViewDialog(createInfo.Coordinates!, createInfo.LokTypId!);
+        var postModel = _dialogService.ShowCreateSectionViewDialog(createInfo.Coordinates!, createInfo.LokTypId);
         if (postModel is not null)
         {
             try
@@ -140,8 +140,7 @@ public class MapControlViewModel : ViewModelBase
             try
             {
                 groups = await _skupinyService.GetSkupiny();
-                var groupstest = groups.Where(g => !g.Automaticka);
-                Groups = new(_mapper.Map<IEnumerable<SkupinaFilter>>(groupstest));
+                Groups = new(_mapper.Map<IEnumerable<SkupinaFilter>>(groups.Where(g => !g.Automaticka)));
             }
             catch (Exception) { }
         }
@@ -187,7 +186,7 @@ public class MapControlViewModel : ViewModelBase
         => _checkedLokTypCommand ??= new(ExecuteCheckedLokTypCommand);
 
     public DelegateCommand<uint?> UncheckedLokTypCommand
-        => _uncheckedLoktypCommand ??= new(ExecuteUncheckedLoktypCommand);
+        => _uncheckedLokTypCommand ??= new(ExecuteUncheckedLokTypCommand);
 
     public DelegateCommand ResetFilterCommand
         => _resetFilterCommand ??= new(SetDefaultLokTypFilter);
@@ -246,7 +245,7 @@ public class MapControlViewModel : ViewModelBase
             });
     }
 
-    private void ExecuteUncheckedLoktypCommand(uint? id)
+    private void ExecuteUncheckedLokTypCommand(uint? id)
     {
         _ea.GetEvent<PointFilterChangedEvent>()
            .Publish(new()

@@ -222,7 +222,7 @@ namespace Alriren.Modules.Map.ViewModels
             }
         }
 
-        private List<uint> GetChosenLoktyps()
+        private List<uint> GetChosenLokTyps()
         {
             List<uint> chosenLokTypsIds = new List<uint>();
             foreach (var l in LokTyps)
@@ -255,7 +255,7 @@ namespace Alriren.Modules.Map.ViewModels
                 return;
             }
 
-            var chosenLokTypsIds = GetChosenLoktyps();
+            var chosenLokTypsIds = GetChosenLokTyps();
 
             _regionManager.RequestNavigate("ContentRegion", "UsekListView", new NavigationParameters
             {
@@ -270,7 +270,7 @@ namespace Alriren.Modules.Map.ViewModels
                 return;
             }
 
-            var chosenLokTypsIds = GetChosenLoktyps();
+            var chosenLokTypsIds = GetChosenLokTyps();
 
             _regionManager.RequestNavigate("ContentRegion", "UsekListView", new NavigationParameters
             {

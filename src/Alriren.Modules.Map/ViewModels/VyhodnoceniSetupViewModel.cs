@@ -29,7 +29,7 @@ namespace Alriren.Modules.Map.ViewModels;
 [SupportedOSPlatform("windows10.0.19041.0")]
 public class VyhodnoceniSetupViewModel : ViewModelBase
 {
-    #region Prperties
+    #region Properties
 
     public string Popis
     {
@@ -129,8 +129,7 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
 
         try
         {
-            IEnumerable<VyhodnoceniFoto> _fotoInfo = await _vyhodnoceniService.GetFotoInfo(vyhodnoceniInfo.Id);
-            fotoInfo = (List<VyhodnoceniFoto>)_fotoInfo;
+            fotoInfo = (List<VyhodnoceniFoto>)await _vyhodnoceniService.GetFotoInfo(vyhodnoceniInfo.Id);
 
             _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = fotoInfo.Count });
         }
