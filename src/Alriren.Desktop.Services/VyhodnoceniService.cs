@@ -105,14 +105,14 @@ namespace Alriren.Desktop.Services
         }
 
         /// <inheritdoc/>
-        public async Task<IEnumerable<VyhodnoceniModel>> GetVyhodnoceni(uint usekId,uint UzivatelId, bool isPassport, Uzamceno uzamceno)
+        public async Task<IEnumerable<VyhodnoceniModel>> GetVyhodnoceni(uint usekId,uint uzivatelId, bool isPassport, Uzamceno uzamceno)
         {
             var query = ServiceHelper.CreateQuery(new VyhodnoceniGetManyQuery()
             {
                 UsekId = usekId,
                 Pasport = isPassport,
                 Uzamceno = (int)uzamceno,
-                UzivatelId = UzivatelId
+                UzivatelId = uzivatelId
             });
 
             return await _alrirenApiClient.GetMultipleAsAsync<VyhodnoceniModel>($"{_key}/{query}");

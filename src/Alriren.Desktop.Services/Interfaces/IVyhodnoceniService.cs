@@ -29,7 +29,7 @@ namespace Alriren.Desktop.Services.Interfaces
 
         Task<IEnumerable<VyhodnoceniModel>> GetVyhodnoceni(uint usekId, bool isPassport, Uzamceno uzamceno);
 
-        Task<IEnumerable<VyhodnoceniModel>> GetVyhodnoceni(uint usekId, uint UzivatelId, bool isPassport, Uzamceno uzamceno);
+        Task<IEnumerable<VyhodnoceniModel>> GetVyhodnoceni(uint usekId, uint uzivatelId, bool isPassport, Uzamceno uzamceno);
 
         Task UpdateVyhodnoceni(uint vyhodnoceniId, VyhodnoceniPut vyhodnoceniPut);
 
