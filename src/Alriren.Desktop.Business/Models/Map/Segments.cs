@@ -1,10 +1,15 @@
 namespace Alriren.Desktop.Business.Models.Map
 {
-    // Quadrant assigns these with "= null!", so they are classes in its namespace; nothing reads their members.
+    /// <summary>
+    /// Vodorovná část kvadrantu mapy
+    /// </summary>
     public class HorizontalSegment
     {
     }
 
+    /// <summary>
+    /// Svislá část kvadrantu mapy
+    /// </summary>
     public class VerticalSegment
     {
     }
