@@ -102,15 +102,8 @@ namespace Alriren.Modules.Map.ViewModels
                 {
                     var vyhodnoceni = await _vyhodnoceniService.GetVyhodnoceni(usekInfo.Id, _authenticatedUser.Id);
                     var mojeVyhodnoceni = _mapper.Map<IEnumerable<MojeVyhodnoceni>>(vyhodnoceni);
-                    IEnumerable<AnalyzaModel> analyzy;
-                    try
-                    {
-                        analyzy = await _analyzaService.GetAnalyzy();
-                    }
-                    catch (Exception)
-                    {
-                        throw; // bez analýz nelze seznam obnovit: zůstane, jak je, a chybu ohlásí vnější catch
-                    }
+                    // bez analýz nelze seznam obnovit: zůstane, jak je, a chybu ohlásí vnější catch
+                    IEnumerable<AnalyzaModel> analyzy = await _analyzaService.GetAnalyzy();
                     foreach (var item in mojeVyhodnoceni)
                     {
                         //byly aktualizovány existující
