@@ -180,13 +180,13 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
             VyhodnoceniUploadFotoResponse response = await _vyhodnoceniService.UploadFoto(_vyhodnoceniInfo.Id, e.ChangedImage.ImageData);
             e.ChangedImage.Id = response.Id;
 
-            _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(i => i.Id.HasValue) });
+            PublishPhotosCount();
         }
         catch (Exception)
         {
             var indexOfImage = ImageInfo.IndexOf(e.ChangedImage);
             ImageInfo[indexOfImage] = new Desktop.Business.Models.Vyhodnoceni.ImageInfo { Order = e.ChangedImage.Order };
-            _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(i => i.Id.HasValue) });
+            PublishPhotosCount();
 
             _dialogService.ShowErrorMessageDialog("Nelze nahrát fotografii");
         }
@@ -257,12 +257,12 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
                     var response = await _vyhodnoceniService.UploadFoto(_vyhodnoceniInfo.Id, bytes);
                     ImageInfo[index] = new Desktop.Business.Models.Vyhodnoceni.ImageInfo { Id = response.Id, Order = index + 1, ImageData = bytes };
 
-                    _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(p => p.Id.HasValue) });
+                    PublishPhotosCount();
                 }
                 catch
                 {
                     ImageInfo[index] = new Desktop.Business.Models.Vyhodnoceni.ImageInfo { Order = index + 1 };
-                    _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(p => p.Id.HasValue) });
+                    PublishPhotosCount();
 
                     _dialogService.ShowErrorMessageDialog("Nelze nahrát fotografii");
                 }
@@ -327,7 +327,7 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
                 ImageInfo[indexOfImage] = imageInfo;
                 return;
             }
-            _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(i => i.Id.HasValue) });
+            PublishPhotosCount();
         }
     }
 
@@ -344,6 +344,11 @@ public class VyhodnoceniSetupViewModel : ViewModelBase
         }
 
         return false;
+    }
+
+    private void PublishPhotosCount()
+    {
+        _ea.GetEvent<PhotosChangedEvent>().Publish(new PhotosChangedEventArgs { PhotosCount = ImageInfo.Count(i => i.Id.HasValue) });
     }
 
     #endregion
